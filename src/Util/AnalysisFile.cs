@@ -1,0 +1,9 @@
+namespace DownloadTool.Util
+{
+    public class AnalysisFile
+    {
+        public AnalysisFile()
+        {
+        }
+    }
+}

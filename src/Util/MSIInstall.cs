@@ -1,0 +1,194 @@
+using System;
+using System.Diagnostics;
+using System.Security.Principal;
+
+namespace DownloadTool.Util
+{
+    public class MSIInstall
+    {
+        private string workingDirectory = @"C:\Windows\system32";
+
+        public MSIInstall()
+        {
+        }
+
+        public void QuietInstall(string msiPath, string msiInstallLogPath)
+        {
+            Trace.TraceInformation("==QuietInstall==" + "msiPath：" + msiPath + ",msiInstallLog:" + msiInstallLogPath);
+            string arguMents = this.CreateInstallParameter(msiPath, msiInstallLogPath);
+            this.RunProgress("msiexec.exe", arguMents, true, null, null);
+        }
+
+        private string CreateInstallParameter(string msiPath, string misInstallLog)
+        {
+            return "/i " + "\"" + msiPath + "\"" + " /quiet /l+ " + "\"" + misInstallLog + "\"";
+        }
+
+        private void Execute(string arguMents)
+        {
+            Trace.TraceInformation("==Execute==RUN==" + arguMents);
+
+            Process p = new Process
+            {
+                StartInfo =
+                {
+                    FileName = "cmd.exe",
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardError = true,
+                    RedirectStandardOutput = true,
+                    CreateNoWindow = true,
+                    WindowStyle = ProcessWindowStyle.Hidden,
+                    WorkingDirectory = @"C:\Windows\system32"
+                }
+            };
+
+            p.Start();
+
+            string msg = string.Format("{0} &exit", arguMents);
+
+            p.StandardInput.WriteLine(msg);
+            p.StandardInput.AutoFlush = true;
+
+            p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            p.Close();
+
+            Trace.TraceInformation("==Execute==End==");
+        }
+
+
+        private void ExecuteMSI(string arguMents)
+        {
+            Console.WriteLine("==Execute==Start==" + arguMents);
+
+            Process p = new Process
+            {
+                StartInfo =
+                {
+                    FileName = @"msiexec.exe",
+                    Arguments = arguMents,
+                    UseShellExecute = true,
+                    CreateNoWindow = true,
+                    WindowStyle = ProcessWindowStyle.Hidden,
+                    WorkingDirectory = @"C:\Windows\system32"
+                }
+            };
+
+            p.Start();
+            
+
+            p.WaitForExit();
+            p.Close();
+
+            Console.WriteLine("==Execute==End==");
+        }
+
+        private bool RunProgress(string exeName, string arguments, bool isStartWidthAdministrator,
+               Action<string> getBatResult = null, Action<Exception> errorCallBack = null)
+        {
+            Trace.TraceInformation("==RunProgress==Calling program name：" + exeName + ",arguments:" + arguments);
+
+            bool isSuccess = false;
+            try
+            {
+                if (isStartWidthAdministrator)
+                {
+                    using (WindowsIdentity identity = WindowsIdentity.GetCurrent())
+                    {
+                        WindowsPrincipal principal = new WindowsPrincipal(identity);
+                        var x = principal.IsInRole(WindowsBuiltInRole.Administrator);
+                        if (x)
+                        {
+                            Process proc1 = new Process
+                            {
+                                StartInfo =
+                                {
+                                    FileName = exeName,
+                                    WorkingDirectory = workingDirectory,
+                                    Arguments = arguments
+                                }
+                            };
+
+                            proc1.Start();
+                            proc1.WaitForExit();
+
+                            Trace.TraceInformation("==RunProgress==WidthAdministrator->IsInRole");
+                            proc1.Close();
+                        }
+                        else
+                        {
+                            Process proc2 = new Process();
+                            ProcessStartInfo proc1Info = new ProcessStartInfo
+                            {
+                                UseShellExecute = true,
+                                WorkingDirectory = workingDirectory,
+                                FileName = exeName,
+                                Verb = "runas",  //Run as Administrator
+                                Arguments = arguments
+                            };
+
+                            proc2.StartInfo = proc1Info;
+                            proc2.Start();
+                            proc2.WaitForExit();
+
+                            Trace.TraceInformation("==RunProgress==WidthAdministrator->!IsInRole");
+                            proc2.Close();
+                        }
+                    }
+                }
+                else
+                {
+                    Process proc = new Process
+                    {
+                        StartInfo =
+                        {
+                            FileName = exeName,
+                            WorkingDirectory = workingDirectory,
+                            Arguments = arguments,
+                            UseShellExecute = false,
+                            RedirectStandardInput = true,
+                            RedirectStandardOutput = true,
+                            RedirectStandardError = true,
+                            CreateNoWindow = true
+                        }
+                    };
+                    
+                    proc.Start();
+                    proc.StandardInput.AutoFlush = true;
+
+                    string info = proc.StandardOutput.ReadToEnd();
+                    Trace.TraceInformation("==RunProgress==" + info);
+
+                    string error = proc.StandardError.ReadToEnd();
+                    if(!string.IsNullOrEmpty(error))
+                    {
+                        Trace.TraceError("==RunProgress==" + error);
+                    }
+
+                    proc.WaitForExit();
+
+                    if (getBatResult != null)
+                    {
+                        getBatResult(info + error);
+                    }
+                   
+                    Trace.TraceInformation("==RunProgress==!WidthAdministrator");
+                    proc.Close();
+                }
+
+                isSuccess = true;
+            }
+            catch (Exception ex)
+            {
+                Trace.TraceError("==RunProgress==[" + ex.StackTrace + "]");
+                if (errorCallBack != null)
+                {
+                    errorCallBack(ex);
+                }
+            }
+
+            return isSuccess;
+        }
+    }
+}
