@@ -1,0 +1,23 @@
+using System;
+using System.Windows.Input;
+
+namespace DownloadTool.Common
+{
+    public class CommandBase : ICommand
+    {
+        public Func<object, bool> DoCanExcute;
+        public Action<object> DoExecute;
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter)
+        {
+            return DoCanExcute?.Invoke(parameter) ?? true;
+        }
+
+        public void Execute(object parameter)
+        {
+            DoExecute?.Invoke(parameter);
+        }
+    }
+}

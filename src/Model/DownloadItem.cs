@@ -1,0 +1,10 @@
+namespace DownloadTool.Model
+{
+    public class DownloadItem
+    {
+        public string Url { get; set; }
+        public string Filename { get; set; }
+        public string SevePath { get; set; }
+        public bool IsDownload { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace DownloadTool.Model
+{
+    public enum StepEnum
+    {
+        Ask,
+        Downloading,
+        Success,
+        Failed,
+        Installing
+    }
+}
