@@ -73,6 +73,7 @@ namespace DownloadTool.Util
                 try
                 {
                     streamWriter.WriteLine("ProductName$" + profileModel.ProjectName);                  
+                    streamWriter.WriteLine("WindowIntPrt$" + profileModel.WindowIntPrt);
                     streamWriter.WriteLine("AskTitle$" + profileModel.AskTitle);
                     streamWriter.WriteLine("AskText$" + profileModel.AskText);
                     streamWriter.WriteLine("AskButtonContent$" + profileModel.AskButtonContent);

@@ -127,8 +127,8 @@ namespace DownloadTool.ViewModel
                 {
                     Directory.CreateDirectory(savePath);
                     Trace.TraceInformation("Creating a successful。");
-                    downloadItems[DownloadIndex].SevePath = savePath;
                 }
+                downloadItems[DownloadIndex].SevePath = savePath;
             }
             if (!Directory.Exists(savePath))
             {
