@@ -14,7 +14,8 @@ namespace DownloadTool.Util
         public static string GetFileNameFromUrl(string url)
         {
             string split = "/";
-            if(url.Contains(split))
+            url = url.Split('?', '#')[0];
+            if(url.Contains(split) && !url.EndsWith(split))
             {
                 return url.Substring(url.LastIndexOf(split) + split.Length);
             }

@@ -5,17 +5,20 @@ namespace DownloadTool.Tests
 {
     public class UrlDealUtilTests
     {
-        [Fact]
-        public void FileNameIsThePartAfterTheLastSlash()
+        [Theory]
+        [InlineData("http://localhost/a/b/AppleMobileDeviceSupport64.msi")]
+        [InlineData("http://localhost/a/b/AppleMobileDeviceSupport64.msi?token=a/b&c=1#part")]
+        public void FileNameIsThePartAfterTheLastSlash(string url)
         {
-            Assert.Equal("AppleMobileDeviceSupport64.msi",
-                UrlDealUtil.GetFileNameFromUrl("http://localhost/a/b/AppleMobileDeviceSupport64.msi"));
+            Assert.Equal("AppleMobileDeviceSupport64.msi", UrlDealUtil.GetFileNameFromUrl(url));
         }
 
-        [Fact]
-        public void UrlWithoutSlashGetsADefaultMsiName()
+        [Theory]
+        [InlineData("component.msi")]
+        [InlineData("http://localhost/a/b/")]
+        public void UrlWithoutAFileNameGetsADefaultMsiName(string url)
         {
-            Assert.Matches("^Default-[0-9a-f]{8}\\.msi$", UrlDealUtil.GetFileNameFromUrl("component.msi"));
+            Assert.Matches("^Default-[0-9a-f]{8}\\.msi$", UrlDealUtil.GetFileNameFromUrl(url));
         }
     }
 }
