@@ -16,7 +16,9 @@ namespace DownloadTool.Util
         {
             Trace.TraceInformation("==QuietInstall==" + "msiPath：" + msiPath + ",msiInstallLog:" + msiInstallLogPath);
             string arguMents = this.CreateInstallParameter(msiPath, msiInstallLogPath);
-            this.RunProgress("msiexec.exe", arguMents, true, null, null);
+            Exception error = null;
+            if (!this.RunProgress("msiexec.exe", arguMents, true, null, ex => error = ex))
+                throw error;
         }
 
         private string CreateInstallParameter(string msiPath, string misInstallLog)
