@@ -141,6 +141,8 @@ namespace DownloadTool.ViewModel
                 catch (Exception ex)
                 {
                     Trace.TraceInformation("Failed to create the save folder："+ savePath+ " ,message" +ex.Message+" ,stack：" +ex.StackTrace );
+                    changeContent(new ChangeContentArgs(StepEnum.Failed, "DownloadERROR:" + ex.Message));
+                    return;
                 }
             }
 
@@ -220,7 +222,8 @@ namespace DownloadTool.ViewModel
             logPath = Path.Combine(logPath, "installLog.log");
             if (!File.Exists(logPath))
                 File.Create(logPath).Close();
-            DoMSIInstall(logPath);
+            if (!DoMSIInstall(logPath))
+                return;
             System.Threading.Thread.Sleep(3000);
             if (checkInstall())
             {
@@ -244,7 +247,7 @@ namespace DownloadTool.ViewModel
                 {
                     CurrentFileName = downloadItems[i].Filename;
                     string filePath = System.IO.Path.Combine(downloadItems[i].SevePath, CurrentFileName);
-                    string newFile = System.IO.Path.Combine(downloadItems[i].SevePath, CurrentFileName.Replace(".msi", "copy.msi"));
+                    string newFile = System.IO.Path.Combine(downloadItems[i].SevePath, System.IO.Path.GetFileNameWithoutExtension(CurrentFileName) + "copy" + System.IO.Path.GetExtension(CurrentFileName));
                     if (System.IO.File.Exists(filePath))
                     {
                         Trace.TraceInformation("copy msi file:[" + newFile + "]");
@@ -264,6 +267,7 @@ namespace DownloadTool.ViewModel
             {
                 Trace.TraceInformation("==DownloadTool==Install ERROR:[{0}]", ex.Message);
                 changeContent(new ChangeContentArgs(StepEnum.Failed, "InstallERROR:" + ex.Message));
+                return;
             }
            
             if (checkInstall())
@@ -280,7 +284,7 @@ namespace DownloadTool.ViewModel
             }
         }
 
-        private void DoMSIInstall(string logPath)
+        private bool DoMSIInstall(string logPath)
         {
 
             MSIInstall msiInstall = new MSIInstall();
@@ -305,7 +309,9 @@ namespace DownloadTool.ViewModel
             {
                 Trace.TraceInformation("==DownloadTool==Install ERROR:[{0}]", ex.Message);
                 changeContent(new ChangeContentArgs(StepEnum.Failed, "InstallERROR:" + ex.Message));
+                return false;
             }
+            return true;
         }
 
         private bool checkInstall()
