@@ -29,7 +29,7 @@ namespace DownloadTool.Util
         }
         public static Bitmap ImageSourceToBitmap(ImageSource imageSource)
         {
-            BitmapSource bitmapSource = (BitmapSource)imageSource;
+            BitmapSource bitmapSource = new FormatConvertedBitmap((BitmapSource)imageSource, PixelFormats.Pbgra32, null, 0);
 
             Bitmap bitmap = new Bitmap(
                 bitmapSource.PixelWidth,
@@ -58,8 +58,8 @@ namespace DownloadTool.Util
         }
         public static void SaveImageSourceToFile(ImageSource imageSource, string path)
         {
-            Bitmap bitmap = ImageSourceToBitmap(imageSource);
-            SaveBitmapToFile(bitmap, path);
+            using (Bitmap bitmap = ImageSourceToBitmap(imageSource))
+                SaveBitmapToFile(bitmap, path);
         }
 
         public string SaveInfoToProfile(ProfileModel profileModel)
@@ -109,7 +109,7 @@ namespace DownloadTool.Util
                 {
                     while (!streamReader.EndOfStream)
                     {
-                        string[] vs = streamReader.ReadLine().Split(new []{ '$' },StringSplitOptions.RemoveEmptyEntries);
+                        string[] vs = streamReader.ReadLine().Split(new []{ '$' }, 2, StringSplitOptions.RemoveEmptyEntries);
                         if (vs.Length < 2)
                             continue;
                         switch (vs[0])
