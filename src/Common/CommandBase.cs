@@ -5,14 +5,14 @@ namespace DownloadTool.Common
 {
     public class CommandBase : ICommand
     {
-        public Func<object, bool> DoCanExcute;
+        public Func<object, bool> DoCanExecute;
         public Action<object> DoExecute;
 
         public event EventHandler CanExecuteChanged;
 
         public bool CanExecute(object parameter)
         {
-            return DoCanExcute?.Invoke(parameter) ?? true;
+            return DoCanExecute?.Invoke(parameter) ?? true;
         }
 
         public void Execute(object parameter)

@@ -4,7 +4,7 @@ namespace DownloadTool.Model
     {
         public string Url { get; set; }
         public string Filename { get; set; }
-        public string SevePath { get; set; }
+        public string SavePath { get; set; }
         public bool IsDownload { get; set; }
     }
 }

@@ -15,20 +15,20 @@ namespace DownloadTool.Util
         public void QuietInstall(string msiPath, string msiInstallLogPath)
         {
             Trace.TraceInformation("==QuietInstall==" + "msiPath：" + msiPath + ",msiInstallLog:" + msiInstallLogPath);
-            string arguMents = this.CreateInstallParameter(msiPath, msiInstallLogPath);
+            string arguments = this.CreateInstallParameter(msiPath, msiInstallLogPath);
             Exception error = null;
-            if (!this.RunProgress("msiexec.exe", arguMents, true, null, ex => error = ex))
+            if (!this.RunProgress("msiexec.exe", arguments, true, null, ex => error = ex))
                 throw error;
         }
 
-        private string CreateInstallParameter(string msiPath, string misInstallLog)
+        private string CreateInstallParameter(string msiPath, string msiInstallLog)
         {
-            return "/i " + "\"" + msiPath + "\"" + " /quiet /l+ " + "\"" + misInstallLog + "\"";
+            return "/i " + "\"" + msiPath + "\"" + " /quiet /l+ " + "\"" + msiInstallLog + "\"";
         }
 
-        private void Execute(string arguMents)
+        private void Execute(string arguments)
         {
-            Trace.TraceInformation("==Execute==RUN==" + arguMents);
+            Trace.TraceInformation("==Execute==RUN==" + arguments);
 
             Process p = new Process
             {
@@ -47,7 +47,7 @@ namespace DownloadTool.Util
 
             p.Start();
 
-            string msg = string.Format("{0} &exit", arguMents);
+            string msg = string.Format("{0} &exit", arguments);
 
             p.StandardInput.WriteLine(msg);
             p.StandardInput.AutoFlush = true;
@@ -60,16 +60,16 @@ namespace DownloadTool.Util
         }
 
 
-        private void ExecuteMSI(string arguMents)
+        private void ExecuteMSI(string arguments)
         {
-            Console.WriteLine("==Execute==Start==" + arguMents);
+            Console.WriteLine("==Execute==Start==" + arguments);
 
             Process p = new Process
             {
                 StartInfo =
                 {
                     FileName = @"msiexec.exe",
-                    Arguments = arguMents,
+                    Arguments = arguments,
                     UseShellExecute = true,
                     CreateNoWindow = true,
                     WindowStyle = ProcessWindowStyle.Hidden,
@@ -86,7 +86,7 @@ namespace DownloadTool.Util
             Console.WriteLine("==Execute==End==");
         }
 
-        private bool RunProgress(string exeName, string arguments, bool isStartWidthAdministrator,
+        private bool RunProgress(string exeName, string arguments, bool isStartWithAdministrator,
                Action<string> getBatResult = null, Action<Exception> errorCallBack = null)
         {
             Trace.TraceInformation("==RunProgress==Calling program name：" + exeName + ",arguments:" + arguments);
@@ -94,7 +94,7 @@ namespace DownloadTool.Util
             bool isSuccess = false;
             try
             {
-                if (isStartWidthAdministrator)
+                if (isStartWithAdministrator)
                 {
                     using (WindowsIdentity identity = WindowsIdentity.GetCurrent())
                     {

@@ -10,9 +10,9 @@ namespace DownloadTool.Util
 {
   public class ResourceManager
   {
-    public static string GetResourceValue(string rescourceKey)
+    public static string GetResourceValue(string resourceKey)
     {
-      object value = GetResourceObject(rescourceKey);
+      object value = GetResourceObject(resourceKey);
       if (value != null)
       {
         return value.ToString();
@@ -23,47 +23,47 @@ namespace DownloadTool.Util
       }
     }
 
-    public static ImageSource GetImageSourceValue(string rescourceKey)
+    public static ImageSource GetImageSourceValue(string resourceKey)
     {
-      ImageSource value = GetResourceObject(rescourceKey) as ImageSource;
+      ImageSource value = GetResourceObject(resourceKey) as ImageSource;
       if (value != null)
       {
         return value;
       }
       else
       {
-        Trace.TraceWarning("the resource <" + rescourceKey + "> is not ImageSource");
+        Trace.TraceWarning("the resource <" + resourceKey + "> is not ImageSource");
         return null;
       }
     }
 
-    public static Brush GetBrushValue(string rescourceKey)
+    public static Brush GetBrushValue(string resourceKey)
     {
-      Brush value = GetResourceObject(rescourceKey) as Brush;
+      Brush value = GetResourceObject(resourceKey) as Brush;
       if (value != null)
       {
         return value;
       }
       else
       {
-        Trace.TraceWarning("the resource <" + rescourceKey + "> is not Brush");
+        Trace.TraceWarning("the resource <" + resourceKey + "> is not Brush");
         return Brushes.Black;
       }
     }
 
-    public static object GetResourceObject(string rescourceKey)
+    public static object GetResourceObject(string resourceKey)
     {
       object result = null;
-      if (!string.IsNullOrEmpty(rescourceKey))
+      if (!string.IsNullOrEmpty(resourceKey))
       {
 
         try
         {
-          result = System.Windows.Application.Current?.FindResource(rescourceKey);
+          result = System.Windows.Application.Current?.FindResource(resourceKey);
         }
         catch (Exception e)
         {
-          Trace.TraceWarning("get resource<" + rescourceKey + "> exception: " + e.Message);
+          Trace.TraceWarning("get resource<" + resourceKey + "> exception: " + e.Message);
         }
       }
 

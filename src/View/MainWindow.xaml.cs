@@ -54,7 +54,7 @@ namespace DownloadTool.View
             this.DataContext = viewModel;
             // Set before Animation() so the fade storyboards target an image that already has a
             // source.
-            bj_Iamge.Source = ResourceManager.GetImageSourceValue("IMG_itunes_bj");
+            bj_Image.Source = ResourceManager.GetImageSourceValue("IMG_itunes_bj");
 
 
             Animation();
@@ -64,7 +64,7 @@ namespace DownloadTool.View
         {
             // Only the fade-out is begun here; the failed image and the fade-in follow from its
             // Completed handler.
-            storyboardBJOut.Begin(bj_Iamge);
+            storyboardBJOut.Begin(bj_Image);
         }
 
         private void stopLine()
@@ -107,7 +107,7 @@ namespace DownloadTool.View
             longLine.Visibility = Visibility.Visible;
             // Restores the normal image in case a failure swap replaced it with the failed one;
             // its opacity stays as the fade-in held it, 1.
-            bj_Iamge.Source = ResourceManager.GetImageSourceValue("IMG_itunes_bj");
+            bj_Image.Source = ResourceManager.GetImageSourceValue("IMG_itunes_bj");
             imageRtt.Opacity = 1;
             imageLtt.Opacity = 1;
             storyboardShortLine.Begin(shortLine, true);
@@ -259,7 +259,7 @@ namespace DownloadTool.View
             bjRemove.To = 0.1;
             bjRemove.Duration = new Duration(TimeSpan.FromMilliseconds(400));
             bjRemove.EasingFunction = new CircleEase { EasingMode = EasingMode.EaseOut };
-            Storyboard.SetTarget(bjRemove, bj_Iamge);
+            Storyboard.SetTarget(bjRemove, bj_Image);
             Storyboard.SetTargetProperty(bjRemove, new PropertyPath("Opacity"));
             storyboardBJOut.Children.Add(bjRemove);
             storyboardBJOut.AutoReverse = false;
@@ -272,7 +272,7 @@ namespace DownloadTool.View
             bjShow.To = 1;
             bjShow.Duration = new Duration(TimeSpan.FromMilliseconds(400));
             bjShow.EasingFunction = new CircleEase { EasingMode = EasingMode.EaseIn };
-            Storyboard.SetTarget(bjShow, bj_Iamge);
+            Storyboard.SetTarget(bjShow, bj_Image);
             Storyboard.SetTargetProperty(bjShow, new PropertyPath("Opacity"));
             storyboardBJIn.Children.Add(bjShow);
             storyboardBJIn.AutoReverse = false;
@@ -287,8 +287,8 @@ namespace DownloadTool.View
         {
             // The failed image is swapped in while opacity is held at 0.1, so the change is hidden
             // until the fade-in raises it to 1.
-            bj_Iamge.Source = ResourceManager.GetImageSourceValue("IMG_itunes_bj_failed");
-            storyboardBJIn.Begin(bj_Iamge);
+            bj_Image.Source = ResourceManager.GetImageSourceValue("IMG_itunes_bj_failed");
+            storyboardBJIn.Begin(bj_Image);
         }
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {

@@ -10,7 +10,7 @@ namespace DownloadTool.ViewModel
     /// </summary>
     public class AskViewModel : NotifyBase
     {
-        private string _askTilte;
+        private string _askTitle;
         private string _askText;
         private string _colorStr;
         private string _lightColorStr;
@@ -22,11 +22,11 @@ namespace DownloadTool.ViewModel
         {
             get
             {
-                return _askTilte;
+                return _askTitle;
             }
             set
             {
-                _askTilte = value;
+                _askTitle = value;
                 DoNotify("AskTitle");
             }
         }
@@ -88,7 +88,7 @@ namespace DownloadTool.ViewModel
             CommandBase command = new CommandBase();
             // Always executable, so repeated clicks each send another start message and restart
             // the animations.
-            command.DoCanExcute += (obj) =>
+            command.DoCanExecute += (obj) =>
             {
                 return true;
             };

@@ -115,9 +115,9 @@ namespace DownloadTool.ViewModel
             Percent = 0;
             PercentStr = dText.Replace("@", "0.00");
         }
-        private void Downlaod()
+        private void Download()
         {
-            string savePath = downloadItems[DownloadIndex].SevePath;
+            string savePath = downloadItems[DownloadIndex].SavePath;
             string url = downloadItems[DownloadIndex].Url;
             if (string.IsNullOrEmpty(savePath))
             {
@@ -128,7 +128,7 @@ namespace DownloadTool.ViewModel
                     Directory.CreateDirectory(savePath);
                     Trace.TraceInformation("Creating a successful。");
                 }
-                downloadItems[DownloadIndex].SevePath = savePath;
+                downloadItems[DownloadIndex].SavePath = savePath;
             }
             if (!Directory.Exists(savePath))
             {
@@ -177,7 +177,7 @@ namespace DownloadTool.ViewModel
                 changeContent(new ChangeContentArgs(StepEnum.Failed, "downloadItems null"));
                 return;
             }
-            Downlaod();
+            Download();
         }
         public void RestartDownloadDo()
         {
@@ -186,7 +186,7 @@ namespace DownloadTool.ViewModel
             PercentStr = dText.Replace("@", "0.00");
         }
 
-        public void Disopes()
+        public void Dispose()
         {
             _downloader?.Stop();
         }
@@ -203,7 +203,7 @@ namespace DownloadTool.ViewModel
                 InstallComponent();
                 return;
             }
-            Downlaod();
+            Download();
         }
 
         private void _downloader_DownloadingCallback(object sender, DownloadingInfoEventArgs e)
@@ -246,8 +246,8 @@ namespace DownloadTool.ViewModel
                 for (int i = 0; i <downloadItems.Count; i++)
                 {
                     CurrentFileName = downloadItems[i].Filename;
-                    string filePath = System.IO.Path.Combine(downloadItems[i].SevePath, CurrentFileName);
-                    string newFile = System.IO.Path.Combine(downloadItems[i].SevePath, System.IO.Path.GetFileNameWithoutExtension(CurrentFileName) + "copy" + System.IO.Path.GetExtension(CurrentFileName));
+                    string filePath = System.IO.Path.Combine(downloadItems[i].SavePath, CurrentFileName);
+                    string newFile = System.IO.Path.Combine(downloadItems[i].SavePath, System.IO.Path.GetFileNameWithoutExtension(CurrentFileName) + "copy" + System.IO.Path.GetExtension(CurrentFileName));
                     if (System.IO.File.Exists(filePath))
                     {
                         Trace.TraceInformation("copy msi file:[" + newFile + "]");
@@ -293,7 +293,7 @@ namespace DownloadTool.ViewModel
                 for (int i = 0; i < downloadItems.Count; i++)
                 {
                     CurrentFileName = downloadItems[i].Filename;
-                    string filePath = System.IO.Path.Combine(downloadItems[i].SevePath, CurrentFileName);
+                    string filePath = System.IO.Path.Combine(downloadItems[i].SavePath, CurrentFileName);
                     if (System.IO.File.Exists(filePath))
                     {
                         msiInstall.QuietInstall(filePath, logPath);
@@ -322,7 +322,7 @@ namespace DownloadTool.ViewModel
         
         private void changeContent(ChangeContentArgs ccArgs)
         {
-            Disopes();
+            Dispose();
             App.Current?.Dispatcher.Invoke(()=> {
                 MainWindowViewModel.Instance?.ChangeContent(ccArgs);
             });

@@ -73,7 +73,7 @@ namespace DownloadTool.ViewModel
         private void initCommand()
         {
             CommandBase commandBase = new CommandBase();
-            commandBase.DoCanExcute += (obj) =>
+            commandBase.DoCanExecute += (obj) =>
             {
                 return true;
             };
