@@ -31,8 +31,8 @@ namespace DownloadTool.Util
                 Register register = new Register(RegisterPath, RegDomain.LocalMachine);
                 if (register.IsSubKeyExist() && register.IsRegeditKeyExist(KeyName))
                 {
-                    object tens = register.ReadRegeditKey(KeyName);
-                    rValue = tens == null ? "" : tens.ToString();
+                    object value = register.ReadRegeditKey(KeyName);
+                    rValue = value == null ? "" : value.ToString();
                 }
 
             }

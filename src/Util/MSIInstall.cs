@@ -41,7 +41,7 @@ namespace DownloadTool.Util
                     RedirectStandardOutput = true,
                     CreateNoWindow = true,
                     WindowStyle = ProcessWindowStyle.Hidden,
-                    WorkingDirectory = @"C:\Windows\system32"
+                    WorkingDirectory = workingDirectory
                 }
             };
 
@@ -73,7 +73,7 @@ namespace DownloadTool.Util
                     UseShellExecute = true,
                     CreateNoWindow = true,
                     WindowStyle = ProcessWindowStyle.Hidden,
-                    WorkingDirectory = @"C:\Windows\system32"
+                    WorkingDirectory = workingDirectory
                 }
             };
 
@@ -99,8 +99,7 @@ namespace DownloadTool.Util
                     using (WindowsIdentity identity = WindowsIdentity.GetCurrent())
                     {
                         WindowsPrincipal principal = new WindowsPrincipal(identity);
-                        var x = principal.IsInRole(WindowsBuiltInRole.Administrator);
-                        if (x)
+                        if (principal.IsInRole(WindowsBuiltInRole.Administrator))
                         {
                             Process proc1 = new Process
                             {
@@ -121,7 +120,7 @@ namespace DownloadTool.Util
                         else
                         {
                             Process proc2 = new Process();
-                            ProcessStartInfo proc1Info = new ProcessStartInfo
+                            ProcessStartInfo proc2Info = new ProcessStartInfo
                             {
                                 UseShellExecute = true,
                                 WorkingDirectory = workingDirectory,
@@ -130,7 +129,7 @@ namespace DownloadTool.Util
                                 Arguments = arguments
                             };
 
-                            proc2.StartInfo = proc1Info;
+                            proc2.StartInfo = proc2Info;
                             proc2.Start();
                             proc2.WaitForExit();
 

@@ -27,8 +27,7 @@ namespace DownloadTool.Util
                 cds.dwData = IntPtr.Zero;
                 cds.lpData = strMsg;
                 cds.cbData = Encoding.Default.GetBytes(strMsg).Length + 1;
-                int iSendRes = 0;
-                SendMessage(destPtr, WM_COPYDATA, iSendRes, ref cds);
+                SendMessage(destPtr, WM_COPYDATA, 0, ref cds);
             }
         }
 
@@ -42,8 +41,7 @@ namespace DownloadTool.Util
                 cds.dwData = IntPtr.Zero;
                 cds.lpData = sendMsg.ToString()+"-"+ reason;
                 cds.cbData = Encoding.Default.GetBytes(cds.lpData ).Length + 1;
-                int iSendRes = 0;
-                SendMessage(destPtr, WM_COPYDATA, iSendRes, ref cds);
+                SendMessage(destPtr, WM_COPYDATA, 0, ref cds);
             }
         }
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]

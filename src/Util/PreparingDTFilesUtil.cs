@@ -64,10 +64,10 @@ namespace DownloadTool.Util
 
         public string SaveInfoToProfile(ProfileModel profileModel)
         {
-            string binPath = System.IO.Path.Combine(Environment.CurrentDirectory ,"DTprofile");
-            if (!Directory.Exists(binPath))
-                Directory.CreateDirectory(binPath);
-            string path = System.IO.Path.Combine(binPath, "Profile.pf");
+            string profileFolder = System.IO.Path.Combine(Environment.CurrentDirectory ,"DTprofile");
+            if (!Directory.Exists(profileFolder))
+                Directory.CreateDirectory(profileFolder);
+            string path = System.IO.Path.Combine(profileFolder, "Profile.pf");
             using (StreamWriter streamWriter= new StreamWriter(path, false, Encoding.UTF8))
             {
                 try
@@ -155,8 +155,8 @@ namespace DownloadTool.Util
                                 break;
                             case "ColourValue":
                                 SolidColorBrush brush=new SolidColorBrush((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(vs[1]));
-                                System.Windows.Media.Color pressedColor = brush.Clone().Color;
-                                pressedColor.A = byte.Parse("220");
+                                System.Windows.Media.Color pressedColor = brush.Color;
+                                pressedColor.A = 220;
                                 profileModel.ColourValue = brush.ToString();
                                 profileModel.LightColourValue = pressedColor.ToString();
                                 break;
