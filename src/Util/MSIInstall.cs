@@ -17,7 +17,7 @@ namespace DownloadTool.Util
             Trace.TraceInformation("==QuietInstall==" + "msiPath：" + msiPath + ",msiInstallLog:" + msiInstallLogPath);
             string arguments = this.CreateInstallParameter(msiPath, msiInstallLogPath);
             Exception error = null;
-            if (!this.RunProgress("msiexec.exe", arguments, true, null, ex => error = ex))
+            if (!this.RunProcess("msiexec.exe", arguments, true, null, ex => error = ex))
                 throw error;
         }
 
@@ -86,7 +86,7 @@ namespace DownloadTool.Util
             Console.WriteLine("==Execute==End==");
         }
 
-        private bool RunProgress(string exeName, string arguments, bool isStartWithAdministrator,
+        private bool RunProcess(string exeName, string arguments, bool isStartWithAdministrator,
                Action<string> getBatResult = null, Action<Exception> errorCallBack = null)
         {
             Trace.TraceInformation("==RunProgress==Calling program name：" + exeName + ",arguments:" + arguments);
